@@ -7,8 +7,7 @@ public class OutOfScreen : MonoBehaviour
     /// </summary>
     void OnTriggerEnter2D(Collider2D colliderObject)
     {
-        Camera cam = GameManager.instance.myCamera;
-        Vector3 tempWorld = cam.ScreenToWorldPoint(colliderObject.transform.position);
+        Vector3 tempWorld = colliderObject.transform.position;
         float maxWidth = GameManager.instance.maxWidth;
         float maxHeight = GameManager.instance.maxHeight;
         float ClampX = Mathf.Clamp(tempWorld.x, -maxWidth, maxWidth);
