@@ -9,7 +9,7 @@ public static partial class Scene
 {
     static void Alphabet(Transform[] canvases)
     {
-        string[] words = { "a", "b", "cat", "elephant" };
+        string[] words = { "a", "b", "cat", "monkey" };
         foreach (string w in words)
         {
             GameObject read = Prefab("read" + char.ToUpper(w[0]) + w.Substring(1));

@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public static void Trace(string what)
         {
-            string line = $"[{time,7:0.00}] {what}";
+            string line = FormattableString.Invariant($"[{time,7:0.00}] {what}");
             TraceLog.Add(line);
             Output?.WriteLine(line);
         }

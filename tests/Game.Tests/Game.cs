@@ -1,5 +1,6 @@
 // Test helper: starts the game as a fresh launch on the example's scene (static fields as at
 // process start, a save folder of the test's own) and reads the engine stand-in's trace.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -48,4 +49,20 @@ public static class Game
     public static bool Heard(string what) => Trace.Contains(what);
     public static int Count(string what) => Trace.Count(l => l == what);
     public static void ClearTrace() => Engine.TraceLog.Clear();
+    // The game times at which a trace line appeared.
+    public static List<double> Times(string what) => Engine.TraceLog.Where(l => l.EndsWith("] " + what))
+        .Select(l => double.Parse(l.Substring(1, l.IndexOf(']') - 1), System.Globalization.CultureInfo.InvariantCulture)).ToList();
+    public static double Now => Time.time;
+    public static T[] All<T>(string name) where T : Component => Engine.AllObjects().Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<T>()).ToArray();
+    // Whether the condition holds at some frame within the next seconds.
+    public static bool Sometime(Func<bool> condition, float seconds)
+    {
+        for (int n = (int)(seconds / Engine.FrameStep); n > 0; n--)
+        {
+            Engine.Frame();
+            if (condition()) return true;
+        }
+        return false;
+    }
+    public static void TouchAt(Vector3 world) => Actions.Do(FormattableString.Invariant($"touch {world.x} {world.y}"));
 }
