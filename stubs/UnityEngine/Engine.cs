@@ -261,7 +261,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool engineField = t.Assembly == typeof(Engine).Assembly;
-                    if (f.Attributes.HasFlag(FieldAttributes.NotSerialized) || !(engineField || f.IsPublic) || f.IsInitOnly) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || !(engineField || f.IsPublic) || f.IsInitOnly) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }

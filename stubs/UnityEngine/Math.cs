@@ -66,7 +66,7 @@ namespace UnityEngine
             return Slerp(from, to, maxDegreesDelta / angle);
         }
 
-        internal static float Angle(Quaternion a, Quaternion b)
+        public static float Angle(Quaternion a, Quaternion b)
         {
             float dot = Math.Min(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1f);
             return dot > 0.999999f ? 0f : (float)(Math.Acos(dot) * 2.0 * 180.0 / Math.PI);
