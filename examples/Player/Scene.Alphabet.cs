@@ -41,15 +41,21 @@ public static partial class Scene
 
         Puzzle(canvases[2]);
 
-        Transform panel = Obj("LetterPanel", canvases[3], new Vector3(0, -4, 0), true, true).transform;
-        Add<AnimateButtons>(panel.gameObject);
-        foreach (char c in Letters)
-        {
-            Button b = Btn("letter" + char.ToUpper(c), panel, "button", new Vector3(0.6f * (c - 'a') - 7.5f, -4, 0));
-            b.onClick.AddListener(Audio(b.gameObject, c.ToString()), "Play");
-            Label(b, c.ToString().ToUpper(), false, "state");
-        }
+        AnimatedPanel(canvases[3], "LetterPanel", "letter", Letters.Select(c => c.ToString().ToUpper()).ToArray(), Letters.Select(c => c.ToString()).ToArray());
         gm.balloonGameAlphabet = Balloons("balloonGameAlphabet", 1);
+    }
+
+    // A panel of buttons that zoom in turn, each saying its own sound when clicked.
+    static void AnimatedPanel(Transform canvas, string name, string prefix, string[] labels, string[] clips)
+    {
+        Transform panel = Obj(name, canvas, new Vector3(0, -4, 0), true, true).transform;
+        Add<AnimateButtons>(panel.gameObject);
+        for (int i = 0; i < labels.Length; i++)
+        {
+            Button b = Btn(prefix + labels[i], panel, "button", new Vector3(0.6f * i - 7.5f, -4, 0));
+            b.onClick.AddListener(Audio(b.gameObject, clips[i]), "Play");
+            Label(b, labels[i], false, "state");
+        }
     }
 
     static Text Label(Button b, string text, bool wrongAnimator, string parameter = null)

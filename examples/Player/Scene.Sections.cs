@@ -59,14 +59,7 @@ public static partial class Scene
 
         SpritePuzzle(canvases[2]);
 
-        Transform panel = Obj("CountPanel", canvases[3], new Vector3(0, -4, 0), true, true).transform;
-        Add<AnimateButtons>(panel.gameObject);
-        for (int n = 1; n <= 20; n++)
-        {
-            Button b = Btn("balloonNumber" + n, panel, "button", new Vector3(0.7f * n - 7.5f, -4, 0));
-            b.onClick.AddListener(Audio(b.gameObject, NumberNames[n - 1]), "Play");
-            Label(b, n.ToString(), false, "state");
-        }
+        AnimatedPanel(canvases[3], "CountPanel", "balloonNumber", Enumerable.Range(1, 20).Select(n => n.ToString()).ToArray(), NumberNames);
         gm.balloonGameNumber = Balloons("balloonGameNumber", 2);
     }
 
