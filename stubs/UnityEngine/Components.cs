@@ -89,10 +89,10 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 size { get; set; } = new Vector2(1, 1);
 
-        internal bool Contains(Vector2 p, float margin = 0f)
+        internal bool Contains(Vector2 p)
         {
             Vector3 c = transform.position, s = Vector3.Scale(size, transform.lossyScale);
-            return Math.Abs(p.x - c.x) <= Math.Abs(s.x) / 2 + margin && Math.Abs(p.y - c.y) <= Math.Abs(s.y) / 2 + margin;
+            return Math.Abs(p.x - c.x) <= Math.Abs(s.x) / 2 && Math.Abs(p.y - c.y) <= Math.Abs(s.y) / 2;
         }
 
         internal bool Overlaps(Collider2D o)

@@ -3,7 +3,6 @@
 // see leave the screen. Awake, Start, FixedUpdate, Update, OnTriggerEnter2D, coroutines, invokes,
 // deferred Destroy and scene reloads are driven here.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

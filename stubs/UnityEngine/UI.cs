@@ -3,7 +3,6 @@
 // and the Android Java bridge, each traced instead of reaching a service.
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
