@@ -73,7 +73,8 @@ public static partial class Scene
     {
         for (int i = 1; i <= 3; i++)
         {
-            GameObject slot = Obj("slot" + i, canvas, new Vector3(3 * i - 6, -2.5f, 0));
+            // The slots and the Branch stand behind (z 1), so a touch picks the piece or Monkey over them.
+            GameObject slot = Obj("slot" + i, canvas, new Vector3(3 * i - 6, -2.5f, 1));
             slot.tag = "StaticAlphabet";
             Sr(slot, "outline " + i);
             Box<Collider2D>(slot, 1f, 1f, true).enabled = false;
@@ -85,7 +86,7 @@ public static partial class Scene
             Box<Collider2D>(piece).enabled = false;
             Add<MoveButton>(piece);
         }
-        GameObject branch = Obj("Branch", canvas, new Vector3(5, 3.5f, 0));
+        GameObject branch = Obj("Branch", canvas, new Vector3(5, 3.5f, 1));
         Sr(branch, "branch");
         Box<Collider2D>(branch, 2f, 0.6f, true);
         Add<StartFallingScript>(branch);
@@ -127,7 +128,8 @@ public static partial class Scene
         pianoFarm.animateObjects = new[] { "windmill", "tree" }.Select((n, i) => { GameObject g = Obj(n, farm.transform, new Vector3(4 * i + 2, 1.5f, 2)); Sr(g, n); Add<Animator>(g); return g.transform; }).ToArray();
         Transform carriages = Obj("Train", train.transform, new Vector3(0, 0, 0)).transform;
         Sr(Obj("Engine", carriages, new Vector3(-5, 0, 0)), "engine");
-        Transform animals = Obj("Animals", carriages, new Vector3(0, 0, 0)).transform;
+        // Lowered so that the animals rest at local y 1.1, in JumpAnimal's band below 1.3.
+        Transform animals = Obj("Animals", carriages, new Vector3(0, -1.1f, 0)).transform;
         string[] names = { "cow", "duck", "pig", "sheep" };
         for (int i = 0; i < names.Length; i++)
         {
@@ -233,7 +235,7 @@ public static partial class Scene
             Button b = Btn("dancer" + char.ToUpper(name[0]) + name.Substring(1), animals, name, new Vector3(4 * i - 4, -1, 0));
             MusicalGame dance = Add<MusicalGame>(b.gameObject);
             dance.musicNotePrefab = note;
-            Audio(b.gameObject, name + " song", 6f);
+            Audio(b.gameObject, name + " song", 6f).loop = true;
             Add<Animator>(b.gameObject);
             b.onClick.AddListener(dance, "OnClick");
         }

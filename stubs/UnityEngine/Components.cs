@@ -165,10 +165,12 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public float volume { get; set; } = 1f;
         public bool playOnAwake { get; set; }
+        // A looping source plays until Stop.
+        public bool loop { get; set; }
         [NonSerialized] internal bool awoken, playing;
         [NonSerialized] double startAt;
 
-        public bool isPlaying => playing && clip is not null && Engine.time < startAt + clip.length;
+        public bool isPlaying => playing && clip is not null && (loop || Engine.time < startAt + clip.length);
 
         public void Play() => PlayDelayed(0f);
         public void PlayDelayed(float delay)

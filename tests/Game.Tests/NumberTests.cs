@@ -105,7 +105,10 @@ public class NumberTests
 
         Game.Do("drag piece2 slot1", "wait 0.1");
         Assert.True(piece2.enabled);
-        Assert.Equal(Game.Find("slot1").transform.position, piece2.transform.position);
+        Assert.Equal((Vector2)Game.Find("slot1").transform.position, (Vector2)piece2.transform.position);
+        // A piece let go on a wrong slot can still be picked up and taken to its own.
+        Game.Do("drag piece2 slot2", "wait 0.1");
+        Assert.True(!piece2.enabled && piece2.transform.localPosition == Vector3.zero);
         Game.Do("drag piece1 slot1", "wait 0.1");
         Assert.True(!piece1.enabled && piece1.GetComponent<Rigidbody2D>().isKinematic);
         Assert.Equal(Vector3.zero, piece1.transform.localPosition);

@@ -36,6 +36,9 @@ public class PianoTests
         Assert.Equal("sound cow sound", Game.Trace.Last());
         Assert.Equal(3, cow.GetComponent<Animator>().GetInteger("index"));
         Assert.Equal(restY + 0.22f, cow.localPosition.y, 3);
+        // A tap on the raised animal does not lift it again.
+        Game.Do("touch cow");
+        Assert.Equal(restY + 0.22f, cow.localPosition.y, 3);
         Game.Do("wait 1.7");
         Assert.Equal(5, train.GetComponentsInChildren<MusicalNotePrefab>().Length);
         Game.Do("wait 0.4");
@@ -99,7 +102,8 @@ public class PianoTests
         Assert.Contains("sound bear song", Game.Trace);
         Assert.True(bear.GetComponent<Animator>().GetBool("play"));
         Assert.Equal(2, bear.GetComponentsInChildren<MusicalNotePrefab>().Length);
-        Game.Do("click dancerBear", "wait 2");
+        // The song loops, so a tap after the clip's length stops the dance.
+        Game.Do("wait 6", "click dancerBear", "wait 2");
         Assert.False(bear.GetComponent<AudioSource>().isPlaying || bear.GetComponent<Animator>().GetBool("play"));
         Assert.Empty(bear.GetComponentsInChildren<MusicalNotePrefab>());
 
