@@ -72,6 +72,12 @@ public class PianoSong: MonoBehaviour
     public void StartSong(int songNumber)
     {
         StopAllCoroutines();
+        // Releases the guide note and key of a song in progress, as PlayNextNote does.
+        if (song != null && indexSong < song.Length)
+        {
+            MoveNotePrefab();
+            selectedKeys[indexNote].enabled = false;
+        }
         indexSong = 0;
         switch (songNumber)
         { 

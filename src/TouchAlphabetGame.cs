@@ -126,7 +126,8 @@ public class TouchAlphabetGame : MonoBehaviour
 			// Wrong touches before the first letter appears are ignored.
 			if (currentObject != null) {
 				Button btnAnimate = GameManager.instance.GetAlphabetButton (alphabetName);
-				StartCoroutine (AnimateWrongText (btnAnimate));
+				// Runs on the button, so a right answer's StopAllCoroutines lets the shake finish.
+				btnAnimate.StartCoroutine (AnimateWrongText (btnAnimate));
 				rightWrongAudio.clip = GameManager.instance.GetWrongSound ();
 				rightWrongAudio.PlayDelayed (0.4f);
 				//When its wrong answer

@@ -403,8 +403,8 @@ public class TouchNumberGame : MonoBehaviour
             {
                 // The tapped name is parsed as the number, so "7" shakes allNumberButtons[6].
                 Button incorrectButton = allNumberButtons[(int.Parse(alphabetName)-1)];
-                //shake button
-                StartCoroutine(AnimateWrongText(incorrectButton));
+                //shake button; on the button, so a right answer's StopAllCoroutines lets it finish
+                incorrectButton.StartCoroutine(AnimateWrongText(incorrectButton));
 
                 //Set wrong sound
                 rightWrongAudio.clip = GameManager.instance.GetWrongSound();

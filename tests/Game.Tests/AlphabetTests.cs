@@ -85,6 +85,8 @@ public class AlphabetTests
         Assert.StartsWith("sound ExpressionSounds/Right", Game.Trace.Last());
         Assert.Null(ShownLetter());
         Assert.Equal(Color.white, right.color);
+        // The shake of the wrong tap just before the right one still ends where it began.
+        Assert.Equal(rest.x, label.anchoredPosition.x);
         Game.Do("wait 1.1");
         Assert.NotNull(ShownLetter());
     }

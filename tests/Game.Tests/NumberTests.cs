@@ -87,6 +87,8 @@ public class NumberTests
         Assert.All(digits, d => Assert.True(d == null));
         Assert.Equal(Color.white, right.color);
         Assert.NotNull(Game.Find("number blast(Clone)"));
+        // The shake of the wrong tap just before the right one still ends where it began.
+        Assert.Equal(rest, label.anchoredPosition.x);
     }
 
     static GameObject PuzzlePart(string name) => Engine.AllObjects().First(g => g.name == name && g.transform.parent?.name == "numberCanvas2");

@@ -90,6 +90,11 @@ public class PianoTests
         Game.Do("click leftButton2", "wait 6", "touch wagon2", "wait 0.5");
         Assert.Single(Game.All<CurtainMove>("curtain(Clone)"));
         Assert.True(Game.Find("CurtainLeft").transform.position.y > 1);
+        // Another wagon mid-song moves the guide to the new song's first key alone.
+        Game.Do("wait 2.5", "click songKeyC", "click songKeyC");
+        Assert.True(Mark("G", "pianoCanvas1").enabled);
+        Game.Do("touch wagon1", "wait 7");
+        Assert.Equal(new[] { "C" }, keys.Where(k => Mark(k, "pianoCanvas1").enabled));
         Assert.DoesNotContain(Game.Trace, l => l.StartsWith("exception"));
     }
 
