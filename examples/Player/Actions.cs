@@ -125,7 +125,8 @@ public static class Actions
                 case Collider2D col: s += col.enabled ? " collider" : " collider-off"; break;
                 case Animator an: s += an.enabled ? "" : " still"; break;
             }
-        Engine.Output?.WriteLine(s);
+        Vector3 p = g.transform.position;
+        Engine.Output?.WriteLine(s + string.Format(CultureInfo.InvariantCulture, " at ({0:F2}, {1:F2})", p.x, p.y));
         for (int i = 0; i < g.transform.childCount; i++) Show(g.transform.GetChild(i).gameObject, depth + 1);
     }
 }
