@@ -89,16 +89,18 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 size { get; set; } = new Vector2(1, 1);
 
+        Vector3 worldSize => Vector3.Scale(size, transform.lossyScale);
+
         internal bool Contains(Vector2 p)
         {
-            Vector3 c = transform.position, s = Vector3.Scale(size, transform.lossyScale);
+            Vector3 c = transform.position, s = worldSize;
             return Math.Abs(p.x - c.x) <= Math.Abs(s.x) / 2 && Math.Abs(p.y - c.y) <= Math.Abs(s.y) / 2;
         }
 
         internal bool Overlaps(Collider2D o)
         {
             Vector3 a = transform.position, b = o.transform.position;
-            Vector3 sa = Vector3.Scale(size, transform.lossyScale), sb = Vector3.Scale(o.size, o.transform.lossyScale);
+            Vector3 sa = worldSize, sb = o.worldSize;
             return Math.Abs(a.x - b.x) < (Math.Abs(sa.x) + Math.Abs(sb.x)) / 2 && Math.Abs(a.y - b.y) < (Math.Abs(sa.y) + Math.Abs(sb.y)) / 2;
         }
 

@@ -227,11 +227,7 @@ namespace UnityEngine
         public Vector3 up => rotation * Vector3.up;
 
         internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
-        internal Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 d = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
-            return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
-        }
+        internal Vector3 InverseTransformPoint(Vector3 p) => Vector3.Unscale(Quaternion.Inverse(rotation) * (p - position), lossyScale);
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public int childCount => children.Count;
@@ -255,8 +251,7 @@ namespace UnityEngine
             Attach(newParent);
             position = pos;
             rotation = rot;
-            Vector3 ps = newParent is null ? new Vector3(1, 1, 1) : newParent.lossyScale;
-            localScale = new Vector3(ps.x == 0 ? 0 : scale.x / ps.x, ps.y == 0 ? 0 : scale.y / ps.y, ps.z == 0 ? 0 : scale.z / ps.z);
+            localScale = newParent is null ? scale : Vector3.Unscale(scale, newParent.lossyScale);
             Engine.ActiveChanged(go, was);
         }
 
