@@ -29,9 +29,10 @@ public static partial class Scene
         (train.popPrefab, train.allSprites, train.musicNotePrefab) = (Effect("pop").transform, gm.musicalNoteSprites, Faller("note"));
         WhiteNotes(first.transform);
         Sr(Obj("Scenery", first.transform, new Vector3(0, 0, 3)), "railway");
-        GameObject carriages = Obj("Train", first.transform, new Vector3(0, -2, 0));
+        // Lowered so that the numbers rest at local y 1.1, in JumpAnimal's band below 1.3.
+        GameObject carriages = Obj("Train", first.transform, new Vector3(0, -3.1f, 0));
         MoveObject move = Add<MoveObject>(carriages);
-        (move.newPosition, move.speed) = (new Vector3(-30, -2, 0), 0.5f);
+        (move.newPosition, move.speed) = (new Vector3(-30, -3.1f, 0), 0.5f);
         for (int i = 0; i < 12; i++)
         {
             GameObject number = Obj("train" + (i + 1), carriages.transform, new Vector3(1.5f * i, -2, 0));

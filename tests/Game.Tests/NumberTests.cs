@@ -21,6 +21,9 @@ public class NumberTests
         Game.Do("touch train5");
         Assert.Equal("sound five", Game.Trace.Last());
         Assert.Equal(restY + 0.22f, five.localPosition.y, 3);
+        // A tap on the raised number does not lift it again.
+        Game.Do("touch train5");
+        Assert.Equal(restY + 0.22f, five.localPosition.y, 3);
         Game.Do("wait 1.2");
         Assert.Equal(12, root.GetComponentsInChildren<MoveObject>().Count(m => m.name == "falling note(Clone)" && System.Math.Abs(m.transform.position.x - five.position.x) < 1.6));
         Game.Do("wait 0.1");
