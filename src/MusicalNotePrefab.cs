@@ -7,6 +7,7 @@ using System.Collections;
 public class MusicalNotePrefab : MonoBehaviour {
 
     private SpriteRenderer noteSprite;
+    private bool fadedIn;
 
     void Start () {
         noteSprite = this.GetComponentInChildren<SpriteRenderer>();
@@ -66,6 +67,8 @@ public class MusicalNotePrefab : MonoBehaviour {
 
     IEnumerator FadeOutImage(SpriteRenderer image, float delay, float waitTime)
     {
+        // MoveNotePrefab can come before Start begins the fade-in, so the fade-out waits for it.
+        while (!fadedIn) yield return null;
         Color fadeColor = Color.white;
         fadeColor.a = 1;
         for(float t = 1; t >= 0 ;)
@@ -92,5 +95,6 @@ public class MusicalNotePrefab : MonoBehaviour {
             image.color = fadeColor;
             t += delay;
         }
+        fadedIn = true;
     }
 }

@@ -18,12 +18,17 @@ public class PianoTests
         Assert.Same(Game.Find("pianoCanvas0").transform, train.parent);
         Assert.True(Game.Find("whiteNote1") != null && Game.Find("whiteNote2") == null);
 
-        Game.Do("click keyE", "wait 0.3");
+        Game.Do("click keyE", "wait 0.1");
+        GameObject note = Game.Find("MusicalNote(Clone)");
+        SpriteRenderer noteSprite = note.GetComponentInChildren<SpriteRenderer>();
+        // The note fades in, and only then fades out.
+        float alpha = 0;
+        Assert.True(Game.Sometime(() => noteSprite.color.a < alpha || (alpha = noteSprite.color.a) > 0.99f, 0.6f));
+        Assert.Equal(1f, noteSprite.color.a, 3);
         Assert.Contains("sound piano e", Game.Trace);
         Assert.True(Mark("E", "pianoCanvas0").enabled);
         Assert.True(Mark("E", "pianoCanvas0").transform.localScale.x > 1.05f);
-        GameObject note = Game.Find("MusicalNote(Clone)");
-        Assert.NotNull(note);
+        Assert.True(Game.Sometime(() => noteSprite.color.a < 0.05f, 1.2f));
         Game.Do("click keyG");
         Assert.False(Mark("E", "pianoCanvas0").enabled);
         Assert.True(Mark("G", "pianoCanvas0").enabled);
