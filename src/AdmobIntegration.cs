@@ -139,6 +139,11 @@ public class AdmobIntegration : MonoBehaviour {
 #else
                 string adUnitId = "unexpected_platform";
 #endif
+                // The big banner of an earlier call is destroyed before a new one replaces it.
+                if (bannerViewBig != null)
+                {
+                    bannerViewBig.Destroy();
+                }
                 bannerViewBig = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
                 // Create an empty ad request.

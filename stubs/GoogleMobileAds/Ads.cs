@@ -31,7 +31,7 @@ namespace GoogleMobileAds.Api
         public override string ToString() => Width == 0 ? "smart" : Width + "x" + Height;
     }
 
-    // A loaded banner shows until hidden.
+    // A loaded banner shows until hidden or destroyed.
     public class BannerView
     {
         readonly AdSize size;
@@ -41,6 +41,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => Engine.Trace("ad " + What + " loaded and shown");
         public void Show() => Engine.Trace("ad " + What + " shown");
         public void Hide() => Engine.Trace("ad " + What + " hidden");
+        public void Destroy() => Engine.Trace("ad " + What + " destroyed");
     }
 
     // Loaded by LoadAd, shown once.

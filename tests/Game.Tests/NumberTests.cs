@@ -149,5 +149,9 @@ public class NumberTests
         Game.Do("wait 0.5");
         Assert.Equal("sound " + balloon.buttonSound.name, Game.Trace.Last());
         Assert.Equal(Game.Find("CountPanel").transform.GetChild(int.Parse(balloon.charName) - 1).GetComponent<AudioSource>().clip, balloon.buttonSound);
+        // Coming back to the balloons replaces the big banner: the earlier one is destroyed.
+        Game.Do("click leftButton1", "click rightButton2");
+        Assert.Equal(2, Game.Count("ad banner smart Bottom loaded and shown"));
+        Assert.Equal(1, Game.Count("ad banner smart Bottom destroyed"));
     }
 }
