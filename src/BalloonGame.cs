@@ -157,9 +157,9 @@ public class BalloonGame : MonoBehaviour
             balloonTouch.otherPrefab = birdPrefabs[Random.Range(0, birdPrefabs.Length - 1)];
         }
 
-        // Only the balloon child is destroyed after 17 s. Its spawned parent stays under this
-        // object.
-        Destroy(balloon.gameObject, destroyTime);
+        // The spawned parent, with the balloon and any bird released from it, is destroyed after
+        // 17 s.
+        Destroy(bl.gameObject, destroyTime);
     }
 
     /// <summary>

@@ -64,6 +64,7 @@ public class BalloonTouch : MonoBehaviour
                             // the balloon only once.
                             blasted = true;
                             BalloonBlast(nP);
+                            break;
                         }
                     }
                 }

@@ -19,15 +19,14 @@ public class FallingObjects : MonoBehaviour {
 
 	void Start()
 	{
+		// Set before the first spawn, which runs immediately inside LetStart.
+		if (string.IsNullOrEmpty (layerName)) {
+			layerName = "Background";
+		}
+
 		// With no selfStopTime, falling only starts when LetStart is called.
 		if (selfStopTime > 0) {
 			StartCoroutine (SelfStartAndStop ());
-		}
-
-		// Set after the coroutine starts, but the first spawn runs immediately inside LetStart, so
-		// its sortingLayerName may be the empty string.
-		if (string.IsNullOrEmpty (layerName)) {
-			layerName = "Background";
 		}
 	}
 

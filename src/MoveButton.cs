@@ -48,7 +48,9 @@ public class MoveButton : MonoBehaviour {
            }
            else if (touch.phase == TouchPhase.Canceled)
            {
-               // A cancelled touch stops the drag but leaves the body kinematic.
+               // A cancelled touch ends the drag like a lifted finger.
+               if (isMoving)
+                rigidBody.isKinematic = false;
                isMoving = false;
            }
         }

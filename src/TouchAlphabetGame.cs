@@ -104,7 +104,8 @@ public class TouchAlphabetGame : MonoBehaviour
 		//Change the UI colors when to touch the alphabets
 		GameManager.instance.ChangeUIColor(UnityEngine.Random.Range(1,18));
 
-		if (string.Equals (alphabetName, charName)) {
+		// Once answered, the letter counts no more until the next one shows.
+		if (string.Equals (alphabetName, charName) && currentObject != null) {
 			//Right answer
 			Instantiate(blastParticle.gameObject, spritePosition, Quaternion.identity);
 			// Stops the repeating prompt and running animations before the next letter is

@@ -346,8 +346,8 @@ public class TouchNumberGame : MonoBehaviour
         // The UI colour changes on every tap, right or wrong, using a random argument from 1 to
         // 17, since the integer upper bound is exclusive.
         GameManager.instance.ChangeUIColor(Random.Range(1, 18));
-        //Check for the alphabet name
-        if (string.Equals(alphabetName, charName))
+        //Check for the alphabet name; once answered, it counts no more until the next number shows
+        if (string.Equals(alphabetName, charName) && currentObject != null)
         {
             //Spawn blast particle at alphabet position
             Instantiate(blastParticle.gameObject, spritePosition, Quaternion.identity);
