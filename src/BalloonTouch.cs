@@ -52,7 +52,7 @@ public class BalloonTouch : MonoBehaviour
                     Touch touch = Input.GetTouch(i);
                     if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved)
                     {
-                        Vector3 nP = Camera.main.ScreenToWorldPoint((Vector3)touch.position);
+                        Vector3 nP = Camera.main.ScreenToWorldPoint(touch.position);
                         Vector2 touchPos = new Vector2(nP.x, nP.y);
 
                         Collider2D nCollider = GetComponent<Collider2D>();

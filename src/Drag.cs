@@ -106,9 +106,7 @@ public class Drag : MonoBehaviour, IPointerDownHandler, IDragHandler, IEndDragHa
 		// y stays within 160..1824.
 		var newY = Mathf.Clamp (rawPointerPosition.y, (clampHeight * 2), Screen.height - (clampHeight * 1.2f));
 
-		Vector3 newPointerPosition = new Vector2 (newX, newY);
-			
-		return newPointerPosition;
+		return new Vector2 (newX, newY);
 	}
 
 	public void OnEndDrag(PointerEventData eventData)

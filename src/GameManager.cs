@@ -190,7 +190,7 @@ public class GameManager : MonoBehaviour
                 // again.
                 TogglePanel(centerPanel);
                 TogglePanel(firstScene);
-                currentObject = (Transform)Instantiate(firstScreenAlphabet);
+                currentObject = Instantiate(firstScreenAlphabet);
                 ChangeUIColor(UnityEngine.Random.Range(1, 13));
                 break;
             case 2:
@@ -202,7 +202,7 @@ public class GameManager : MonoBehaviour
                 rightButton1.transform.GetChild(0).GetComponent<Image>().sprite = menuSprites[6];
                 TogglePanel(centerPanel);
                 TogglePanel(firstScene);
-                currentObject = (Transform)Instantiate(firstScreenNumber);
+                currentObject = Instantiate(firstScreenNumber);
                 ChangeUIColor(UnityEngine.Random.Range(1, 13));
                 break;
             case 3:
@@ -214,7 +214,7 @@ public class GameManager : MonoBehaviour
                 rightButton1.transform.GetChild(0).GetComponent<Image>().sprite = menuSprites[9];
                 TogglePanel(centerPanel);
                 TogglePanel(firstScene);
-                currentObject = (Transform)Instantiate(pianoTrainPrefab);
+                currentObject = Instantiate(pianoTrainPrefab);
                 // The piano screen is a UI object and has to sit under the first Canvas of the
                 // piano level, including inactive ones, to be drawn.
                 currentObject.parent = pianoLevel.GetComponentsInChildren<Canvas>(true)[0].transform;
@@ -394,17 +394,17 @@ public class GameManager : MonoBehaviour
                     if (Level == 1)
                     {
                         ChangeUIColor(UnityEngine.Random.Range(1, 13));
-                        currentObject = (Transform)Instantiate(firstScreenAlphabet);
+                        currentObject = Instantiate(firstScreenAlphabet);
                     }
                     else if (Level == 2)
                     {
                         ChangeUIColor(UnityEngine.Random.Range(1, 13));
-                        currentObject = (Transform)Instantiate(firstScreenNumber);
+                        currentObject = Instantiate(firstScreenNumber);
                     }
                     else if (Level == 3)
                     {
                         ChangeUIColor(4);
-                        currentObject = (Transform)Instantiate(pianoTrainPrefab);
+                        currentObject = Instantiate(pianoTrainPrefab);
                         currentObject.parent = levelObjects[0].transform;
                     }
                     if(admob!=null)
@@ -421,7 +421,7 @@ public class GameManager : MonoBehaviour
                     if (Level == 1)
                     {
                         ChangeUIColor(UnityEngine.Random.Range(1, 13));
-                        currentObject = (Transform)Instantiate(TouchAlphabetDesignPrefab);
+                        currentObject = Instantiate(TouchAlphabetDesignPrefab);
                         if (currentObject != null)
                         {
                             currentObject.parent = levelObjects[1].transform;
@@ -430,7 +430,7 @@ public class GameManager : MonoBehaviour
                     else if (Level == 2)
                     {
                         ChangeUIColor(UnityEngine.Random.Range(1, 13));
-                        currentObject = (Transform)Instantiate(TouchNumberDesignPrefab);
+                        currentObject = Instantiate(TouchNumberDesignPrefab);
                         if (currentObject != null)
                         {
                             currentObject.parent = levelObjects[1].transform;
@@ -439,7 +439,7 @@ public class GameManager : MonoBehaviour
                     else if (Level == 3)
                     {
                         ChangeUIColor(5);
-                        currentObject = (Transform)Instantiate(pianoSongGamePrefab);
+                        currentObject = Instantiate(pianoSongGamePrefab);
                         currentObject.parent = levelObjects[1].transform;
                         // Resets the song game that is the first child of the second canvas; this
                         // is expected to be the newly parented prefab only when that canvas had no
@@ -475,7 +475,7 @@ public class GameManager : MonoBehaviour
                     else if (Level == 3)
                     {
                         ChangeUIColor(1);
-                        currentObject = (Transform)Instantiate(dancingAnimalsPrefab);
+                        currentObject = Instantiate(dancingAnimalsPrefab);
                         if (currentObject != null)
                         {
                             currentObject.parent = levelObjects[2].transform;
@@ -498,15 +498,15 @@ public class GameManager : MonoBehaviour
                     {
                         case 1:
                             ChangeUIColor(UnityEngine.Random.Range(1, 13));
-                            currentObject = (Transform)Instantiate(balloonGameAlphabet);
+                            currentObject = Instantiate(balloonGameAlphabet);
                             break;
                         case 2:
                             ChangeUIColor(UnityEngine.Random.Range(1, 13));
-                            currentObject = (Transform)Instantiate(balloonGameNumber);
+                            currentObject = Instantiate(balloonGameNumber);
                             break;
                         case 3:
                             ChangeUIColor(2);
-                            currentObject = (Transform)Instantiate(balloonGameMusic);
+                            currentObject = Instantiate(balloonGameMusic);
                             break;
                     }
                     if (currentObject != null)
@@ -735,7 +735,7 @@ public class GameManager : MonoBehaviour
         if (showRateUsBox)
         {
             // The flag is cleared once the box is shown, so the box appears once per request.
-            rateUs = (GameObject)Instantiate(rateUsPrefab);
+            rateUs = Instantiate(rateUsPrefab);
             rateUs.GetComponent<Canvas>().worldCamera = Camera.main;
             showRateUsBox = false;
         }

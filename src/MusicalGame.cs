@@ -57,7 +57,7 @@ public class MusicalGame : MonoBehaviour {
         float nextXposition = UnityEngine.Random.Range(-0.3f, 0.3f);
         float scale = UnityEngine.Random.Range(0.4f, 0.7f);
 
-        GameObject g = Instantiate(musicNotePrefab.gameObject, new Vector3(notePosition.x + nextXposition, notePosition.y + nextXposition, 0f), Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(musicNotePrefab, new Vector3(notePosition.x + nextXposition, notePosition.y + nextXposition, 0f), Quaternion.identity) as GameObject;
         MusicalNotePrefab musicalNote = g.GetComponent<MusicalNotePrefab>();
         musicalNote.Scale(scale);
         g.transform.parent = this.transform;

@@ -81,7 +81,7 @@ public class ReadSpelling : MonoBehaviour
 		characterCount++;
 		// Assumes lowercase a-z: 'a' (97) maps to sprite 0, 'c' to 2; any other character gives an
 		// out-of-range index.
-		int spriteId = (int)sprite - 97;
+		int spriteId = sprite - 97;
 		// characterCount is 1-based, so with breakLineAtChar 4 the fourth letter starts the second
 		// line, 1.1 units lower; zero never breaks.
 		if (characterCount == breakLineAtChar) {

@@ -107,7 +107,7 @@ public class TouchAlphabetGame : MonoBehaviour
 		// Once answered, the letter counts no more until the next one shows.
 		if (string.Equals (alphabetName, charName) && currentObject != null) {
 			//Right answer
-			Instantiate(blastParticle.gameObject, spritePosition, Quaternion.identity);
+			Instantiate(blastParticle, spritePosition, Quaternion.identity);
 			// Stops the repeating prompt and running animations before the next letter is
 			// scheduled, so old prompts do not overlap the new letter.
 			StopAllCoroutines ();

@@ -350,7 +350,7 @@ public class TouchNumberGame : MonoBehaviour
         if (string.Equals(alphabetName, charName) && currentObject != null)
         {
             //Spawn blast particle at alphabet position
-            Instantiate(blastParticle.gameObject, spritePosition, Quaternion.identity);
+            Instantiate(blastParticle, spritePosition, Quaternion.identity);
 
             //Stop all coroutine
             StopAllCoroutines();
