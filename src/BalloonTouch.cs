@@ -52,18 +52,18 @@ public class BalloonTouch : MonoBehaviour
                     Touch touch = Input.GetTouch(i);
                     if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved)
                     {
-                        Vector3 nP = Camera.main.ScreenToWorldPoint(touch.position);
-                        Vector2 touchPos = new Vector2(nP.x, nP.y);
+                        Vector3 wp = Camera.main.ScreenToWorldPoint(touch.position);
+                        Vector2 touchPos = new Vector2(wp.x, wp.y);
 
-                        Collider2D nCollider = GetComponent<Collider2D>();
+                        Collider2D myCollider = GetComponent<Collider2D>();
                         // OverlapPoint returns only one collider, so overlapping balloons may hide
                         // this one.
-                        if (nCollider == Physics2D.OverlapPoint(touchPos))
+                        if (myCollider == Physics2D.OverlapPoint(touchPos))
                         {
                             // Set before the blast so that several touches in the same frame pop
                             // the balloon only once.
                             blasted = true;
-                            BalloonBlast(nP);
+                            BalloonBlast(wp);
                             break;
                         }
                     }
@@ -74,14 +74,14 @@ public class BalloonTouch : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0) && !blasted)
             {
-                Vector3 nP = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                Vector2 touchPos = new Vector2(nP.x, nP.y);
+                Vector3 wp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector2 touchPos = new Vector2(wp.x, wp.y);
 
-                Collider2D nCollider = GetComponent<Collider2D>();
-                if (nCollider == Physics2D.OverlapPoint(touchPos))
+                Collider2D myCollider = GetComponent<Collider2D>();
+                if (myCollider == Physics2D.OverlapPoint(touchPos))
                 {
                     blasted = true;
-                    BalloonBlast(nP);
+                    BalloonBlast(wp);
                 }
             }
         }
@@ -94,11 +94,11 @@ public class BalloonTouch : MonoBehaviour
         GameObject bp = Instantiate(blastPrefab.gameObject, new Vector3(position.x, position.y, 0f),Quaternion.identity) as GameObject;
 
         // change blast color
-        ParticleSystem blastRenderer = bp.GetComponent<ParticleSystem>();
+        ParticleSystem blastParticles = bp.GetComponent<ParticleSystem>();
 
         Color blastChosen = blastColor[balloonIndex];
         blastChosen.a = Random.Range(0.5f, 0.9f);
-        if (blastRenderer != null)
+        if (blastParticles != null)
             bp.GetComponent<ParticleSystem>().startColor = blastChosen; // for fire works
         else
             bp.GetComponent<SpriteRenderer>().color = blastChosen;  // deflate only color
@@ -142,11 +142,11 @@ public class BalloonTouch : MonoBehaviour
         else
         { 
             //add more components to balloon
-            AudioSource newPiece = this.gameObject.AddComponent<AudioSource>();
-            newPiece.clip = buttonSound;
-            newPiece.volume = 0.8f;
-            newPiece.pitch = 1.23f;
-            newPiece.PlayDelayed(0.3f);
+            AudioSource buttonAudio = this.gameObject.AddComponent<AudioSource>();
+            buttonAudio.clip = buttonSound;
+            buttonAudio.volume = 0.8f;
+            buttonAudio.pitch = 1.23f;
+            buttonAudio.PlayDelayed(0.3f);
         }
     }
 

@@ -7,7 +7,7 @@ public class EnableMoving : MonoBehaviour {
 	public Transform candyPrefab;
 
 	private AudioSource monkeyAudio;
-	private Button[] butttons;
+	private Button[] buttons;
 	private Animator monkeyAnimator;
 	private int monkeyAnimationIndex;
 	private FallingObjects fallingObjs;
@@ -17,8 +17,8 @@ public class EnableMoving : MonoBehaviour {
 	void Start()
 	{
 		// Includes inactive buttons, so buttonsCount counts every tile, hidden or not.
-		butttons = transform.parent.GetChild (1).GetComponentsInChildren<Button> (true);
-		GameManager.instance.buttonsCount = butttons.Length;
+		buttons = transform.parent.GetChild (1).GetComponentsInChildren<Button> (true);
+		GameManager.instance.buttonsCount = buttons.Length;
 		GameManager.instance.buttonsMatchedCount = 0;
 
 		allAudios = GetComponents<AudioSource> ();
@@ -32,7 +32,7 @@ public class EnableMoving : MonoBehaviour {
 		if (GameManager.instance.buttonsMatchedCount == GameManager.instance.buttonsCount) {
 			GameManager.instance.buttonsMatchedCount = 0;
 			StopAllCoroutines ();
-			StartCoroutine (GameOverAnimantion ());
+			StartCoroutine (GameOverAnimation ());
 		}
 	}
 
@@ -59,8 +59,8 @@ public class EnableMoving : MonoBehaviour {
 
 	void EnableColliders(bool isEnabled)
 	{
-		GameManager.instance.buttonsCount = butttons.Length;
-		foreach (var button in butttons) {
+		GameManager.instance.buttonsCount = buttons.Length;
+		foreach (var button in buttons) {
 			Rigidbody2D rigidBody =  button.GetComponent<Rigidbody2D> ();
 			Collider2D collider =  button.GetComponent<Collider2D> ();
 			collider.enabled = isEnabled;
@@ -90,7 +90,7 @@ public class EnableMoving : MonoBehaviour {
 		}
 	}
 
-	IEnumerator GameOverAnimantion()
+	IEnumerator GameOverAnimation()
 	{
 		fallingObjs.LetStart ();
 

@@ -131,11 +131,11 @@ public class GameManager : MonoBehaviour
         // The top-right screen corner in world units, inset by 1 unit on each axis, gives the
         // usable play bounds.
         Vector3 upperCorner = new Vector3(Screen.width, Screen.height, 0.0f);
-        Vector3 targetWidth = myCamera.ScreenToWorldPoint(upperCorner);
-        float edgeVector = 1f;
-        float backMoveDistance = 1f;
-        maxWidth = targetWidth.x - edgeVector;
-        maxHeight = targetWidth.y - backMoveDistance;
+        Vector3 worldCorner = myCamera.ScreenToWorldPoint(upperCorner);
+        float insetX = 1f;
+        float insetY = 1f;
+        maxWidth = worldCorner.x - insetX;
+        maxHeight = worldCorner.y - insetY;
         if (isChildLock)
         {
             btnchildLock.GetComponent<Image>().sprite = lockSprites[0];
@@ -608,16 +608,16 @@ public class GameManager : MonoBehaviour
         // Range(0, 8) gives 0 to 7, so clips Right0 to Right7 must exist under the expressions
         // resource path; a missing one returns null.
         int random_Right = UnityEngine.Random.Range(0, 8);
-        AudioClip audioSource = Resources.Load(Constants.RESOURCE_EXPRESSIONS + "Right" + random_Right) as AudioClip;
-        return audioSource;
+        AudioClip audioClip = Resources.Load(Constants.RESOURCE_EXPRESSIONS + "Right" + random_Right) as AudioClip;
+        return audioClip;
     }
 
     public AudioClip GetWrongSound()
     {
         // Clips wrong0 to wrong5 are used. The file name is lowercase, unlike Right.
-        int random_Right = UnityEngine.Random.Range(0, 6);
-        AudioClip audioSource = Resources.Load(Constants.RESOURCE_EXPRESSIONS + "wrong" + random_Right) as AudioClip;
-        return audioSource;
+        int random_Wrong = UnityEngine.Random.Range(0, 6);
+        AudioClip audioClip = Resources.Load(Constants.RESOURCE_EXPRESSIONS + "wrong" + random_Wrong) as AudioClip;
+        return audioClip;
     }
 
     public Button GetAlphabetButton(string buttonName)

@@ -63,11 +63,11 @@ public class Parallax : MonoBehaviour {
                     {
                         Transform lastChild = backgroundPart.LastOrDefault();
                         Vector3 lastPosition = lastChild.transform.position;
-                        Renderer lastSize = lastChild.GetComponent<Renderer>();
-                        Vector3 lastSizeObj = lastSize.bounds.max - lastSize.bounds.min;
+                        Renderer lastRenderer = lastChild.GetComponent<Renderer>();
+                        Vector3 lastSize = lastRenderer.bounds.max - lastRenderer.bounds.min;
                         // Places the part right after the last one, offset by that part's rendered
                         // width, so there is no gap.
-                        firstChild.position = new Vector3(lastPosition.x + lastSizeObj.x, firstChild.position.y, firstChild.position.z);
+                        firstChild.position = new Vector3(lastPosition.x + lastSize.x, firstChild.position.y, firstChild.position.z);
                         // Moving it to the end keeps the list in left-to-right order for the next
                         // check.
                         backgroundPart.Remove(firstChild);

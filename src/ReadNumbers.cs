@@ -11,10 +11,10 @@ public class ReadNumbers : MonoBehaviour
 	private SpriteRenderer[] allSprites;
 	private AudioSource[] allAudios;
     private float delayTime;
-	public float distanceInNumbers = 1.2f; //multislash
+	public float distanceInNumbers = 1.2f;
 
 	GameObject newSprite;
-	GameObject newSprite1;// multi slash
+	GameObject newSprite1;
 
     void Start()
     {
@@ -71,10 +71,10 @@ public class ReadNumbers : MonoBehaviour
 		// built.
 		DestroyNumSprites ();
 
-		Sprite[] numberSpriteArray = GameManager.instance.GetNumberSprites (index);//multislash
+		Sprite[] numberSpriteArray = GameManager.instance.GetNumberSprites (index);
 		newSprite = Instantiate(GameManager.instance.AlphabetSpritePrefab, spritePosition, Quaternion.identity) as GameObject;
 		newSprite.transform.parent = transform;
-		newSprite.GetComponent<SpriteRenderer>().sprite = numberSpriteArray[0];//multislash
+		newSprite.GetComponent<SpriteRenderer>().sprite = numberSpriteArray[0];
 
 		newSprite.GetComponent<Animator>().enabled = enableLetterAnimation;
 		// A second sprite is for two-digit numbers, placed distanceInNumbers to the right of the

@@ -9,7 +9,7 @@ public class ReadSpelling : MonoBehaviour
 	public Vector3 spritePosition;
 	public int breakLineAtChar = 0;
 	public bool enableLetterAnimation;
-	public float characterDistance; //multislash
+	public float characterDistance;
 	private AudioSource singleAudioSource;
 	private AudioSource repeatAudio;
 	int characterCount = 0;
@@ -43,10 +43,10 @@ public class ReadSpelling : MonoBehaviour
 	{
 		yield return new WaitForSeconds (delayTime);
 		PlayAudio (audioWord);
-		foreach (char sprite in audioWord) {
+		foreach (char letter in audioWord) {
 			yield return new WaitForSeconds (delayTime);
-			ShowAlphabetSprite (sprite);
-			PlayAudio (sprite.ToString());
+			ShowAlphabetSprite (letter);
+			PlayAudio (letter.ToString());
 		}
 		yield return new WaitForSeconds (delayTime);
 		PlayAudio (audioWord);
@@ -76,12 +76,12 @@ public class ReadSpelling : MonoBehaviour
 	}
 
 	//used for display lower case alphabets
-	void ShowAlphabetSprite(char sprite)
+	void ShowAlphabetSprite(char letter)
 	{
 		characterCount++;
 		// Assumes lowercase a-z: 'a' (97) maps to sprite 0, 'c' to 2; any other character gives an
 		// out-of-range index.
-		int spriteId = sprite - 97;
+		int spriteId = letter - 97;
 		// characterCount is 1-based, so with breakLineAtChar 4 the fourth letter starts the second
 		// line, 1.1 units lower; zero never breaks.
 		if (characterCount == breakLineAtChar) {
@@ -89,13 +89,12 @@ public class ReadSpelling : MonoBehaviour
 		}
 		GameObject newSprite = Instantiate (GameManager.instance.AlphabetSpritePrefab, spritePosition, Quaternion.identity) as GameObject;
 		newSprite.transform.parent = transform;
-		newSprite.name = sprite.ToString();
+		newSprite.name = letter.ToString();
 		newSprite.GetComponent<SpriteRenderer> ().sprite = GameManager.instance.AlphabetSprites[spriteId];
 		newSprite.GetComponent<Animator> ().enabled = enableLetterAnimation;
-		//multi slash
 		float increaseValue = characterDistance;
 		// Wide letters get 0.18 extra spacing, e.g. 1.02 + 0.18 = 1.2 units after 'm'.
-		if(sprite.Equals('m') || sprite.Equals('w') || sprite.Equals('o') || sprite.Equals('q'))
+		if(letter.Equals('m') || letter.Equals('w') || letter.Equals('o') || letter.Equals('q'))
 		{
 			increaseValue = 0.18f + characterDistance;
 		}

@@ -74,8 +74,8 @@ public class TrainNumbers : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                Vector3 touch = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                Vector2 touchPos = new Vector2(touch.x, touch.y);
+                Vector3 wp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector2 touchPos = new Vector2(wp.x, wp.y);
 
                 for (int i = 0; i < colliders.Length; i++)
                 {

@@ -24,7 +24,7 @@ public class TrainWagons : MonoBehaviour
 
     #endregion Variables
 
-    #region MonoBehaivor Methods
+    #region MonoBehaviour Methods
 	// Use this for initialization
 	void Start () {
         // Relies on a fixed hierarchy: the train is two levels up, and the piano row is the first
@@ -65,8 +65,8 @@ public class TrainWagons : MonoBehaviour
             {
                 if (Input.GetMouseButtonDown(0))
                 {
-                    Vector3 touch = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                    Vector2 touchPos = new Vector2(touch.x, touch.y);
+                    Vector3 wp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                    Vector2 touchPos = new Vector2(wp.x, wp.y);
 
                     Collider2D col = this.GetComponent<Collider2D>();
                     if (col == Physics2D.OverlapPoint(touchPos))
@@ -88,7 +88,7 @@ public class TrainWagons : MonoBehaviour
         }
 	}
 
-    #endregion MonoBehaivor Methods
+    #endregion MonoBehaviour Methods
 
     #region User Define Methods
     
