@@ -114,10 +114,8 @@ public class TouchAlphabetGame : MonoBehaviour
 			CancelInvoke ();
 			rightWrongAudio.clip = GameManager.instance.GetRightSound ();
 			rightWrongAudio.PlayDelayed (0.4f);
-			if (currentObject != null) {
-				oldObject = currentObject;
-				DestroyPrefabObject ();
-			}
+			oldObject = currentObject;
+			DestroyPrefabObject ();
 			incorrectCount = 0;
 			timesPlayed = 0;
 			//If it is right answer, stop animating the wrong buttons

@@ -369,20 +369,17 @@ public class TouchNumberGame : MonoBehaviour
             rightWrongAudio.PlayDelayed(0.4f);
 
             //destroy sprite
-            if (currentObject != null)
+            // The shown digits are handed to the old-object fields and destroyed. Destroy
+            // takes effect at frame end, and after that currentObject reads as null until the
+            // next number spawns.
+            oldObject = currentObject;
+
+            if (currentObject1 != null)
             {
-                // The shown digits are handed to the old-object fields and destroyed. Destroy
-                // takes effect at frame end, and after that currentObject reads as null until the
-                // next number spawns.
-                oldObject = currentObject;
-
-                if (currentObject1 != null)
-                {
-                    oldObject1 = currentObject1;
-                }
-
-                DestroyPrefabObject();
+                oldObject1 = currentObject1;
             }
+
+            DestroyPrefabObject();
 
             // assign incorrect count and times played
             incorrectCount = 0;
